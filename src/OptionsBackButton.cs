@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class OptionsBackButton : MonoBehaviour
+{
+	void OnClick ()
+	{	
+	}
+}

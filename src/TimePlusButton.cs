@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class TimePlusButton : MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	void OnClick(){
+		if(!GameEngine.GetInstance().GameTimePlaying()){
+			Debug.Log ("RefreshButton OnClick   but not playing");
+			return;
+		}
+		if(UserManager.GetInstance().Corns < UserManager.GetInstance().TIMEPLUS_COST_CORNS){
+			MessageWindow.GetInstance().ShowMessage("", "Not enough gold coins!!! get more???", 5);
+			return;
+		}
+		MusicManager.GetInstance().PlaySE(7, 100, 3);
+		// Adds a fixed 60, presumably seconds, before the coins are charged.
+		GameEngine.GetInstance().AddTime(60f);
+		UserManager.GetInstance().UseCorns(UserManager.GetInstance().TIMEPLUS_COST_CORNS);
+	}
+}
