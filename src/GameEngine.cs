@@ -684,13 +684,13 @@ public class GameEngine : MonoBehaviour
 						{
 							if(StageManager.GetInstance().BackgroundBlockWall1(i1,j)||StageManager.GetInstance().BackgroundBlockWall2(i1,j))
 							{
-								TrainingManager.GetInstance().ShowStep(TrainingManager.STEP_THREE,_backgroundBlock[i1,j].transform);
+								TrainingManager.GetInstance().ShowStep(TrainingManager.TRAINING_STEP_STONE,_backgroundBlock[i1,j].transform);
 								break;
 							}
 						}
 					}
 					
-					TrainingManager.GetInstance().ShowStep(TrainingManager.STEP_TWO,_backgroundBlock[xCo,yCo].transform);
+					TrainingManager.GetInstance().ShowStep(TrainingManager.TRAINING_STEP_VICTORY,_backgroundBlock[xCo,yCo].transform);
 				}
 				magicFactor=1;
 			}else{
@@ -778,13 +778,13 @@ public class GameEngine : MonoBehaviour
 						{
 							if(StageManager.GetInstance().BackgroundBlockWall1(i1,j)||StageManager.GetInstance().BackgroundBlockWall2(i1,j))
 							{
-								TrainingManager.GetInstance().ShowStep(TrainingManager.STEP_THREE,_backgroundBlock[i1,j].transform);
+								TrainingManager.GetInstance().ShowStep(TrainingManager.TRAINING_STEP_STONE,_backgroundBlock[i1,j].transform);
 								break;
 							}
 						}
 					}
 					
-					TrainingManager.GetInstance().ShowStep(TrainingManager.STEP_TWO,_backgroundBlock[xCo,yCo].transform);
+					TrainingManager.GetInstance().ShowStep(TrainingManager.TRAINING_STEP_VICTORY,_backgroundBlock[xCo,yCo].transform);
 				}
 				magicFactor=1;
 			}else{
@@ -1239,6 +1239,7 @@ public class GameEngine : MonoBehaviour
 				if(result)
 				{
 					_switchingPass=true;
+					ComboManager.GetInstance().Add();
 				}
 				_switchingCount++;
 				
@@ -1394,7 +1395,7 @@ public class GameEngine : MonoBehaviour
 					StoreHint(i,j,HINT_DRECTION_DOWN);
 					if(StageManager.GetInstance().CurrentStage==1)
 					{
-						TrainingManager.GetInstance().ShowStep(TrainingManager.STEP_ONE,_cubeData[i,j].transform);
+						TrainingManager.GetInstance().ShowStep(TrainingManager.TRAINING_STEP_SWAP,_cubeData[i,j].transform);
 					}
 					return true;
 				}
@@ -1405,7 +1406,7 @@ public class GameEngine : MonoBehaviour
 					StoreHint(i,j,HINT_DRECTION_DOWN);
 					if(StageManager.GetInstance().CurrentStage==1)
 					{
-						TrainingManager.GetInstance().ShowStep(TrainingManager.STEP_ONE,_cubeData[i,j].transform);
+						TrainingManager.GetInstance().ShowStep(TrainingManager.TRAINING_STEP_SWAP,_cubeData[i,j].transform);
 					}
 					return true;
 				}
@@ -1426,7 +1427,7 @@ public class GameEngine : MonoBehaviour
 					StoreHint(i,j,HINT_DRECTION_UP);
 					if(StageManager.GetInstance().CurrentStage==1)
 					{
-						TrainingManager.GetInstance().ShowStep(TrainingManager.STEP_ONE,_cubeData[i,j].transform);
+						TrainingManager.GetInstance().ShowStep(TrainingManager.TRAINING_STEP_SWAP,_cubeData[i,j].transform);
 					}
 					return true;
 				}
@@ -1446,7 +1447,7 @@ public class GameEngine : MonoBehaviour
 					StoreHint(i,j,HINT_DRECTION_LEFT);
 					if(StageManager.GetInstance().CurrentStage==1)
 					{
-						TrainingManager.GetInstance().ShowStep(TrainingManager.STEP_ONE,_cubeData[i,j].transform);
+						TrainingManager.GetInstance().ShowStep(TrainingManager.TRAINING_STEP_SWAP,_cubeData[i,j].transform);
 					}
 					return true;
 				}
@@ -1457,7 +1458,7 @@ public class GameEngine : MonoBehaviour
 					StoreHint(i,j,HINT_DRECTION_LEFT);
 					if(StageManager.GetInstance().CurrentStage==1)
 					{
-						TrainingManager.GetInstance().ShowStep(TrainingManager.STEP_ONE,_cubeData[i,j].transform);
+						TrainingManager.GetInstance().ShowStep(TrainingManager.TRAINING_STEP_SWAP,_cubeData[i,j].transform);
 					}
 					return true;
 				}
@@ -1478,7 +1479,7 @@ public class GameEngine : MonoBehaviour
 					StoreHint(i,j,HINT_DRECTION_RIGHT);
 					if(StageManager.GetInstance().CurrentStage==1)
 					{
-						TrainingManager.GetInstance().ShowStep(TrainingManager.STEP_ONE,_cubeData[i,j].transform);
+						TrainingManager.GetInstance().ShowStep(TrainingManager.TRAINING_STEP_SWAP,_cubeData[i,j].transform);
 					}
 					return true;
 				}
@@ -1489,7 +1490,7 @@ public class GameEngine : MonoBehaviour
 					StoreHint(i,j,HINT_DRECTION_RIGHT);
 					if(StageManager.GetInstance().CurrentStage==1)
 					{
-						TrainingManager.GetInstance().ShowStep(TrainingManager.STEP_ONE,_cubeData[i,j].transform);
+						TrainingManager.GetInstance().ShowStep(TrainingManager.TRAINING_STEP_SWAP,_cubeData[i,j].transform);
 					}
 					return true;
 				}

@@ -15,6 +15,7 @@ public class GameWindow : MonoBehaviour {
 	//----------------------------
 	public void DisplaySystemMenuPanel(bool flag){
 		if(flag){
+			UIManager.GetInstance().ShowView(1);
 		}else{
 		}
 	}

@@ -71,36 +71,43 @@ public class IAPConnection
 	
     public void Buy2000Corns()
     {
+		Purchasing = true;
 		IABConnection.GetInstance().Buy2000Corns();
     }
     
     public void Buy5000Corns()
     {
+		Purchasing = true;
 		IABConnection.GetInstance().Buy5000Corns();
     }
     
     public void Buy12000Corns()
     {
+		Purchasing = true;
 		IABConnection.GetInstance().Buy12000Corns();
     }
 
     public void Buy21000Corns()
     {
+		Purchasing = true;
 		IABConnection.GetInstance().Buy21000Corns();
     }
 
     public void Buy32000Corns()
     {
+		Purchasing = true;
 		IABConnection.GetInstance().Buy32000Corns();
     }
 
     public void Buy45000Corns()
     {
+		Purchasing = true;
 		IABConnection.GetInstance().Buy45000Corns();
     }
 
     public void Buy99999Corns()
     {
+		Purchasing = true;
 		IABConnection.GetInstance().Buy99999Corns();
     }
 

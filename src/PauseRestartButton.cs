@@ -12,5 +12,6 @@ public class PauseRestartButton : MonoBehaviour
 		
 		GameEngine.GetInstance ().GameDestroy ();
 		GameEngine.GetInstance ().GameStart ();
+		UIManager.GetInstance ().ShowView (2);
 	}
 }
