@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Text;
 using UnityEngine;
 
@@ -68,9 +69,15 @@ public class Host
 			foreach (FieldInfo f in t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				if (!f.IsLiteral && !f.IsInitOnly)
 					f.SetValue (null, f.FieldType.IsValueType ? Activator.CreateInstance (f.FieldType) : null);
+		// A static constructor runs once a process (reflection's Invoke does nothing the second
+		// time), so one dynamic method calls them all again.
+		DynamicMethod rerun = new DynamicMethod ("RerunTypeInitializers", null, Type.EmptyTypes, typeof(Host).Module, true);
+		ILGenerator il = rerun.GetILGenerator ();
 		foreach (Type t in types)
 			if (t.TypeInitializer != null)
-				t.TypeInitializer.Invoke (null, null);
+				il.Emit (OpCodes.Call, t.TypeInitializer);
+		il.Emit (OpCodes.Ret);
+		((Action)rerun.CreateDelegate (typeof(Action))) ();
 	}
 
 	public static int Main (string[] args)
@@ -89,7 +96,7 @@ public class Host
 	public string Do (string command)
 	{
 		string[] w = command.Trim ().Split (new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-		if (w.Length == 0 || w [0].StartsWith ("#"))
+		if (w.Length == 0)
 			return "";
 		try {
 			switch (w [0]) {
@@ -100,7 +107,7 @@ public class Host
 				Wait (double.Parse (w [1], System.Globalization.CultureInfo.InvariantCulture));
 				return "";
 			case "click":
-				return Click (command.Trim ().Substring (6).Trim ());
+				return Click (Rest (command, 1));
 			case "drag":
 				return Drag (int.Parse (w [1]), int.Parse (w [2]), w [3]);
 			case "tap":
@@ -120,7 +127,7 @@ public class Host
 				Engine.Frame (FRAME);
 				return "";
 			case "type":
-				return Type (w [1], w.Length > 2 ? command.Trim ().Substring (command.Trim ().IndexOf (w [1]) + w [1].Length + 1) : "");
+				return TypeText (w [1], Rest (command, 2));
 			case "show":
 				return Show ();
 			case "quit":
@@ -136,6 +143,13 @@ public class Host
 			Engine.Errors.Add (error);
 			return "error: " + e.GetType ().Name + ": " + e.Message;
 		}
+	}
+
+	// The command line after its first n words.
+	static string Rest (string command, int n)
+	{
+		string[] p = command.Trim ().Split (new char[] { ' ', '\t' }, n + 1, StringSplitOptions.RemoveEmptyEntries);
+		return p.Length > n ? p [n].Trim () : "";
 	}
 
 	void Frames (int n)
@@ -218,7 +232,7 @@ public class Host
 		return "";
 	}
 
-	string Type (string name, string text)
+	string TypeText (string name, string text)
 	{
 		GameObject g = Find (name);
 		UIInput input = g == null ? null : g.GetComponent (typeof(UIInput)) as UIInput;
