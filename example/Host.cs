@@ -325,7 +325,7 @@ public class Host
 		UIManager ui = UIManager.GetInstance ();
 		GameObject found = null, hidden = null;
 		foreach (GameObject g in Engine.Objects) {
-			if (g.name != name || !Active (g))
+			if (g.name != name || !Active (g) || Flat (g))
 				continue;
 			bool shown = true;
 			if (ui && ui.views != null)
@@ -346,6 +346,15 @@ public class Host
 			if (!t.gameObject.active)
 				return false;
 		return true;
+	}
+
+	// Scaled to nothing (itself or a parent), as the game hides panels and buttons: no tap hits it.
+	static bool Flat (GameObject g)
+	{
+		for (Transform t = g.transform; t != null; t = t.parent)
+			if (t.localScale.x == 0 || t.localScale.y == 0)
+				return true;
+		return false;
 	}
 
 	static bool Under (GameObject g, GameObject root)
