@@ -319,11 +319,12 @@ public class Host
 
 	// ---- lookups (read only) ----
 
-	// The active object so named; of several, one in the shown view (or in none), the last created.
+	// The active object so named that a tap could reach: in the shown view or in none, and not
+	// scaled to (almost) nothing; of several, the last created.
 	static GameObject Find (string name)
 	{
 		UIManager ui = UIManager.GetInstance ();
-		GameObject found = null, hidden = null;
+		GameObject found = null;
 		foreach (GameObject g in Engine.Objects) {
 			if (g.name != name || !Active (g) || Flat (g))
 				continue;
@@ -334,10 +335,8 @@ public class Host
 						shown = false;
 			if (shown)
 				found = g;
-			else
-				hidden = g;
 		}
-		return found ?? hidden;
+		return found;
 	}
 
 	static bool Active (GameObject g)
@@ -348,13 +347,16 @@ public class Host
 		return true;
 	}
 
-	// Scaled to nothing (itself or a parent), as the game hides panels and buttons: no tap hits it.
+	// Scaled to (almost) nothing below its root, as the game hides panels and buttons (0 or
+	// 0.001; the root's own scale fits the screen): no tap hits it.
 	static bool Flat (GameObject g)
 	{
-		for (Transform t = g.transform; t != null; t = t.parent)
-			if (t.localScale.x == 0 || t.localScale.y == 0)
-				return true;
-		return false;
+		float x = 1, y = 1;
+		for (Transform t = g.transform; t.parent != null; t = t.parent) {
+			x *= t.localScale.x;
+			y *= t.localScale.y;
+		}
+		return Mathf.Abs (x) < 0.01f || Mathf.Abs (y) < 0.01f;
 	}
 
 	static bool Under (GameObject g, GameObject root)

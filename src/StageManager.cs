@@ -28,12 +28,6 @@ public class StageManager {
 	private int _currentStage;
 	private int _wallBlockNum;
 
-	// GameEngine.GameStart picks the cube kinds by CurrentStage before it loads the stage: on a
-	// first start that is the player's saved stage.
-	private StageManager(){
-		_currentStage = UserManager.GetInstance().Stage;
-	}
-
 	public static StageManager GetInstance(){
 		if(_instance == null){
 			_instance = new StageManager();

@@ -66,6 +66,8 @@ public class UIManager : MonoBehaviour
 			MapPanel.GetInstance ().CharacterJump ();
 			// The map's Go button plays GameView's stage + 1, the saved stage.
 			GameView.GetInstance ().Stage = UserManager.GetInstance ().Stage - 1;
+			// GameEngine.GameStart picks the cube kinds by StageManager's stage before it loads the stage.
+			StageManager.GetInstance ().GotoStage (UserManager.GetInstance ().Stage);
 			break;
 		case 4:
 			BackgroundPanel.GetInstance ().ShowMainBg ();

@@ -144,13 +144,28 @@ public class MenuTests
 		Assert.Equal ("1: Your old game will be lost, go on?", V (h, "message"));
 		h.Do ("click NOButton");
 		Assert.Equal ("20 coins 500", V (h, "user stage"));
+		h.Do ("click ContinuePlayButton");	// stage 20 played first: six kinds
+		Enter (h);
+		Assert.Equal (6, CubeTypes ().Max ());
+		h.Do ("click PauseButton");
+		h.Do ("frames 120");
+		h.Do ("click PauseBackButton1");
 		h.Do ("click PlayButton");
 		h.Do ("click OKButton");
 		Assert.Equal ("6", V (h, "view"));
-		Assert.Equal ("1 coins 500", V (h, "user stage"));
+		Assert.Equal ("1 coins 0", V (h, "user stage"));
 		Assert.Equal (0.01f, C<UISprite> ("stage2").alpha);
 		Assert.Equal (0, GameView.GetInstance ().Stage);
+		Enter (h);	// stage 1 again: five kinds
+		Assert.Equal (5, CubeTypes ().Max ());
 		Assert.Empty (Engine.Errors);
+	}
+
+	// The cube types GameEngine holds on the board.
+	static int[] CubeTypes ()
+	{
+		FieldInfo data = typeof(GameEngine).GetField ("_data", BindingFlags.Instance | BindingFlags.NonPublic);
+		return ((int[,])data.GetValue (GameEngine.GetInstance ())).Cast<int> ().ToArray ();
 	}
 
 	[Fact]
@@ -188,6 +203,9 @@ public class MenuTests
 		Transform panel = Go ("Pause-Panel").transform;
 		h.Do ("click PlayButton");
 		Enter (h);
+		// What no tap reaches: the hidden main menu's button, the panel scaled to 0.001.
+		Assert.Equal ("no active object PlayButton", h.Do ("click PlayButton"));
+		Assert.Equal ("no active object CompleteLevel-Panel", h.Do ("click CompleteLevel-Panel"));
 		GameEngine engine = GameEngine.GetInstance ();
 		engine.timeLimit = 10;
 		h.Do ("click PauseContinueButton");	// not paused: nothing
