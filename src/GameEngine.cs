@@ -1694,13 +1694,21 @@ public class GameEngine : MonoBehaviour
 		
 		if(xCo>0)
 		{
+			// With only walls and chains above the stone, FallOneLevel has already sent a cube to
+			// each cell emptied under it: only the stone's own cell is left to fill.
+			bool openAbove=false;
+			for(int i=xCo+1;i<row;i++)
+			{
+				openAbove=openAbove||!(StageManager.GetInstance().BackgroundBlockWall(i,yCo)||StageManager.GetInstance().BackgroundBlockChain(i,yCo)
+					||StageManager.GetInstance().BackgroundBlockDChain(i,yCo)||StageManager.GetInstance().BackgroundBlockTChain(i,yCo));
+			}
 			if(!StageManager.GetInstance().BackgroundBlockWall(xCo-1,yCo) 
 			&&!StageManager.GetInstance().BackgroundBlockChain(xCo-1,yCo) 
 			&&!StageManager.GetInstance().BackgroundBlockDChain(xCo-1,yCo) 
 			&&!StageManager.GetInstance().BackgroundBlockTChain(xCo-1,yCo)
 			)
 			{
-				if(_data[xCo-1,yCo]==0)
+				if(_data[xCo-1,yCo]==0&&openAbove)
 				{
 					int fallNOneLevel=0;
 					for(int i=xCo-1;i>=0;i--)
