@@ -16,9 +16,9 @@ public class ChapterIcon : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		// Uses 8 stages per chapter; for example stage 14 gives (14 + 2) / 8 = chapter 2, sprite
-		// "city2".
-		int chapter = (UserManager.GetInstance ().Stage + 2) / 8;
+		// Same chapter as ChapterLabel, by MapPanel.CityNumPerStage; for example stage 13 gives
+		// (13 + 2) / 5 = chapter 3, sprite "city3".
+		int chapter = (UserManager.GetInstance ().Stage + 2) / MapPanel.GetInstance ().CityNumPerStage;
 		_sprite.spriteName = "city" + chapter;
 	}
 }

@@ -16,8 +16,8 @@ public class ChapterLabel : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		// Divides by MapPanel.CityNumPerStage, which is 5, not the 8 used by ChapterIcon; stage 13
-		// gives (13 + 2) / 5 = 3.
+		// Divides by MapPanel.CityNumPerStage, which is 5, as ChapterIcon does; stage 13 gives
+		// (13 + 2) / 5 = 3.
 		int chapter = (UserManager.GetInstance ().Stage + 2) / MapPanel.GetInstance ().CityNumPerStage;
 		_label.text = "Chapter " + chapter + "\nComplete!";
 	}

@@ -44,6 +44,7 @@ public class GameView : MonoBehaviour {
 		
 		_gameOverPanel	= transform.FindChild("GameOver-Panel").GetComponent(typeof(UIPanel)) as UIPanel;
 		_pausePanel	= transform.FindChild("Pause-Panel").GetComponent(typeof(UIPanel)) as UIPanel;
+		_newScorePanel	= transform.FindChild("NewScore-Panel").GetComponent(typeof(UIPanel)) as UIPanel;
 			
 		
 		// Panels start shrunk and are revealed only by ScaleTo tweens to 1.

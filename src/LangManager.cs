@@ -247,29 +247,29 @@ public class LangManager {
 		switch( _currentLangIndex)
 		{
 		case LANG_ENGLISH:
-			readStr("uiStr_en.txt");
-			readLevelStr("levelStr_en.txt");
-			readHeroStr("heroStr_en.txt");
-			readAchievementStr("achievementStr_en.txt");
+			readStr("uiStr_en");
+			readLevelStr("levelStr_en");
+			readHeroStr("heroStr_en");
+			readAchievementStr("achievementStr_en");
 			break;
 		case LANG_NONE:
 		case LANG_S_CHINESE:
-			readStr("uiStr_cn.txt");
-			readLevelStr("levelStr_cn.txt");
-			readHeroStr("heroStr_cn.txt");
-			readAchievementStr("achievementStr_cn.txt");
+			readStr("uiStr_cn");
+			readLevelStr("levelStr_cn");
+			readHeroStr("heroStr_cn");
+			readAchievementStr("achievementStr_cn");
 			break;
 		case LANG_T_CHINESE:
-			readStr("uiStr_tn.txt");
-			readLevelStr("levelStr_tn.txt");
-			readHeroStr("heroStr_tn.txt");
-			readAchievementStr("achievementStr_tn.txt");
+			readStr("uiStr_tn");
+			readLevelStr("levelStr_tn");
+			readHeroStr("heroStr_tn");
+			readAchievementStr("achievementStr_tn");
 			break;
 		default :
-			readStr("uiStr_cn.txt");
-			readLevelStr("levelStr_cn.txt");
-			readHeroStr("heroStr_cn.txt");
-			readAchievementStr("achievementStr_cn.txt");
+			readStr("uiStr_cn");
+			readLevelStr("levelStr_cn");
+			readHeroStr("heroStr_cn");
+			readAchievementStr("achievementStr_cn");
 			break;
 
 

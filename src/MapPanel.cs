@@ -66,7 +66,7 @@ public class MapPanel : MonoBehaviour
 			stages [i].MarkAsChanged ();
 		}
 		//check if we are in the second part, need to scroll
-		GotoPos (stages [s].transform.localPosition.x);
+		GotoPos (stages [s - 1].transform.localPosition.x);
 		
 		// Stored 0-based, so the character targets the sprite of stage s.
 		currentStage = s - 1;

@@ -158,10 +158,10 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		/// <summary>A TextAsset from Resources/&lt;path&gt;.txt (or &lt;path&gt; when it names its extension) beside the game's assembly, or null.</summary>
+		/// <summary>A TextAsset from Resources/&lt;path&gt;.txt beside the game's assembly, or null; as in Unity, path names no extension.</summary>
 		public static Object Load (string path)
 		{
-			string file = Path.Combine (AppContext.BaseDirectory, "Resources", Path.HasExtension (path) ? path : path + ".txt");
+			string file = Path.Combine (AppContext.BaseDirectory, "Resources", path + ".txt");
 			return File.Exists (file) ? new TextAsset (path, File.ReadAllText (file)) : null;
 		}
 	}

@@ -193,6 +193,13 @@ public class MenuTests
 		h.Do ("click OKButton");
 		Assert.Equal ("5", V (h, "view"));
 		Assert.Equal ("20 coins 0", V (h, "user stage"));
+
+		// The map scrolls to the saved stage's own sprite (stage 30's lies inside the scroll range).
+		UserManager.GetInstance ().Stage = 30;
+		UserManager.GetInstance ().AddCorns (500);
+		h.Do ("key Escape");
+		h.Do ("click ContinuePlayButton");
+		Assert.Equal (-Go ("stage30").transform.localPosition.x, Go ("MapPanel").transform.localPosition.x);
 		Assert.Empty (Engine.Errors);
 	}
 
