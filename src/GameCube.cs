@@ -206,35 +206,41 @@ public class GameCube : MonoBehaviour
 				}	
 				
 				// Each read of MoveSpeed multiplies the speed factor by SPEED_FACTOR_STEP, so the
-				// tile accelerates and moving on both axes accelerates twice per frame.
+				// tile accelerates and moving on both axes accelerates twice per frame. An axis grows
+				// it twice a frame and compares the distance with the step it takes, so the tile
+				// stops on its cell instead of passing it.
 				if (transform.localPosition.x != targetPos.x) {
+					float step = MoveSpeed * SPEED_FACTOR_STEP;
+					_speedFactor *= SPEED_FACTOR_STEP;
 					if (transform.localPosition.x > targetPos.x) {
-						if (transform.localPosition.x - targetPos.x < MoveSpeed) {
+						if (transform.localPosition.x - targetPos.x < step) {
 							transform.localPosition = new Vector3 (targetPos.x ,transform.localPosition.y, 0);
 						} else {
-							transform.localPosition = new Vector3 (transform.localPosition.x - MoveSpeed,transform.localPosition.y, 0);
+							transform.localPosition = new Vector3 (transform.localPosition.x - step,transform.localPosition.y, 0);
 						}
 					} else {
-						if (targetPos.x - transform.localPosition.x  < MoveSpeed) {
+						if (targetPos.x - transform.localPosition.x  < step) {
 							transform.localPosition = new Vector3 (targetPos.x ,transform.localPosition.y, 0);
 						} else {
-							transform.localPosition = new Vector3 (transform.localPosition.x + MoveSpeed,transform.localPosition.y, 0);
+							transform.localPosition = new Vector3 (transform.localPosition.x + step,transform.localPosition.y, 0);
 						}
 					}
 				}		
 								
 				if (transform.localPosition.y != targetPos.y) {
+					float step = MoveSpeed * SPEED_FACTOR_STEP;
+					_speedFactor *= SPEED_FACTOR_STEP;
 					if (transform.localPosition.y > targetPos.y) {
-						if (transform.localPosition.y - targetPos.y < MoveSpeed) {
+						if (transform.localPosition.y - targetPos.y < step) {
 							transform.localPosition = new Vector3 (transform.localPosition.x , targetPos.y, 0);
 						} else {
-							transform.localPosition = new Vector3 (transform.localPosition.x , transform.localPosition.y - MoveSpeed, 0);
+							transform.localPosition = new Vector3 (transform.localPosition.x , transform.localPosition.y - step, 0);
 						}
 					} else {
-						if (targetPos.y - transform.localPosition.y < MoveSpeed) {
+						if (targetPos.y - transform.localPosition.y < step) {
 							transform.localPosition = new Vector3 (transform.localPosition.x , targetPos.y, 0);
 						} else {
-							transform.localPosition = new Vector3 (transform.localPosition.x , transform.localPosition.y + MoveSpeed, 0);
+							transform.localPosition = new Vector3 (transform.localPosition.x , transform.localPosition.y + step, 0);
 						}
 					}
 				}

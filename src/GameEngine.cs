@@ -228,7 +228,7 @@ public class GameEngine : MonoBehaviour
 		_pendingDisplayInterstitial=false;
 		if(!AdBannerManager.IsAdDisabled())
 		{
-			_pausedByInterstitial=false;	
+			_pausedByInterstitial=true;	
 			PlayHavenManager.instance.ContentRequest("levelcomplete",true);
 		}
 	}

@@ -339,7 +339,7 @@ public class HeroVO
         if (SputteringAmt >= 1) return 1;
         if (level >= sputteringFactorLevel)
         {
-            return sputteringAmt + ((level - sputteringFactorLevel) * sputteringFactor); ;
+            return Math.Min(1f, sputteringAmt + ((level - sputteringFactorLevel) * sputteringFactor));
         }
         else
         {

@@ -18,6 +18,8 @@ public class NumberSlider : MonoBehaviour {
 	
 	
 	void Update () {
+		// Nothing to move to until SetValue has given a target.
+		if(_targetValue < 0) return;
 		// Snaps when within one step, so the bar never oscillates around the target.
 		if(Mathf.Abs(_targetValue - _slider.sliderValue) <= STEP){
 			_slider.sliderValue = _targetValue;
