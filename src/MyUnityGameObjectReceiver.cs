@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using IABLitJson;
+using LitJson;
 
 public class MyUnityGameObjectReceiver : MonoBehaviour 
 {
