@@ -17,10 +17,10 @@ public class ChuiButton : MonoBehaviour {
 			return;
 		}
 		if(UserManager.GetInstance().Corns < UserManager.GetInstance().CHUI_COST_CORNS){
-			MessageWindow.GetInstance().ShowMessage("", "Not enough gold coins!!! get more???", 5);
+			MessageWindow.GetInstance().ShowMessage("", "Not enough gold coins!!! get more???", MessageWindow.MESSAGE_WINDOW_PURCHASE_IN_GAME);
 			return;
 		}
-		MusicManager.GetInstance().PlaySE(14, 100, 3);
+		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MGIC_ORIG, 100, 3);
 		// The coins are taken when the hammer strikes (GameCube / GameCubeBackground).
 		GameEngine.GetInstance().ChuiMode = true;
 	}

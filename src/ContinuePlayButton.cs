@@ -24,9 +24,9 @@ public class ContinuePlayButton : MonoBehaviour
 		} else {
 			// With too few coins the purchase prompt shows and no coins are spent.
 			if (UserManager.GetInstance ().Corns < UserManager.GetInstance ().CONTINUE_COST_CORNS) {
-				MessageWindow.GetInstance ().ShowMessage (string.Empty, "Not enough gold coins, get more now?", 2);
+				MessageWindow.GetInstance ().ShowMessage (string.Empty, "Not enough gold coins, get more now?", MessageWindow.MESSAGE_WINDOW_BUY_CORNS_CONFIRM);
 			} else {
-				MusicManager.GetInstance ().PlaySE (19, 100, 2);
+				MusicManager.GetInstance ().PlaySE (MusicManager.SE_CLIP_USE_CORNS, 100, 2);
 
 				// Coins are spent before the map moves to the saved stage and view 6 opens.
 				UserManager.GetInstance ().UseCorns (UserManager.GetInstance ().CONTINUE_COST_CORNS);

@@ -129,7 +129,7 @@ public class GameCube : MonoBehaviour
 				// not passed.
 				if (_pendingDestroyFrameCount == PENDING_DESTROY_FRAME_COUNT + _delayFrames) {
 					chained = InvokeDestroyEffect (false);					
-					MusicManager.GetInstance().PlaySE(20,100,3);
+					MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_SAND,100,3);
 				}
 				
 				// A chain on this cell absorbed the hit: the tile survives, stops shaking and
@@ -199,7 +199,7 @@ public class GameCube : MonoBehaviour
 						
 						if (_falled == false) {
 							_falled = true;
-							MusicManager.GetInstance().PlaySE(2, 100, 3);	
+							MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_FALL_GROUND, 100, 3);	
 						}	
 						return;
 					}
@@ -475,7 +475,7 @@ public class GameCube : MonoBehaviour
 				DisableChain ();
 				StageManager.GetInstance().SetBackgroundBlank (_xCo, _yCo);
 				GameEngine.GetInstance().NotifyCubeNChained(_xCo, _yCo, _type, gameObject);			
-				MusicManager.GetInstance().PlaySE(16,100,2);
+				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_CHAIN_OUT,100,2);
 				
 				return;
 			}
@@ -484,7 +484,7 @@ public class GameCube : MonoBehaviour
 				Debug.Log ("DestroyByChui   d chain");
 				EnableChain1 ();
 				StageManager.GetInstance().SetBackgroundChain1 (_xCo, _yCo);
-				MusicManager.GetInstance().PlaySE(16,100,2);
+				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_CHAIN_OUT,100,2);
 				return;
 			}
 			
@@ -492,7 +492,7 @@ public class GameCube : MonoBehaviour
 				Debug.Log ("DestroyByChui   T chain");
 				EnableChain2 ();
 				StageManager.GetInstance().SetBackgroundChain2 (_xCo, _yCo);
-				MusicManager.GetInstance().PlaySE(21,100,2);
+				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ROCK,100,2);
 				
 				//破碎的帧动效
 				GameObject effect = Instantiate (DestroyRockPrefab) as GameObject;
@@ -531,8 +531,8 @@ public class GameCube : MonoBehaviour
 			obj.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - 0.1f);
 			InvokeCubeAttack();
 			// The type is cleared before the engine is notified, so the engine sees a type 0 tile.
-			SetCubeType(0);
-			MusicManager.GetInstance().PlaySE(3,100,1);
+			SetCubeType(GameEngine.GAME_CUBE_NONE);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_DESTROY,100,1);
 			GameEngine.GetInstance().NotifyCubeDestroyed(_xCo, _yCo, gameObject, _xCo, _yCo, true);
 			Destroy (gameObject);
 		}
@@ -551,7 +551,7 @@ public class GameCube : MonoBehaviour
 			if (destroying) {
 				obj = Instantiate(DestroyingEffectPrefab) as GameObject;
 				obj.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - 0.1f);
-				MusicManager.GetInstance().PlaySE(1,10,1);
+				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_DESTROYING,10,1);
 				return false;
 			}
 			
@@ -560,7 +560,7 @@ public class GameCube : MonoBehaviour
 				DisableChain ();
 				StageManager.GetInstance().SetBackgroundBlank (_xCo, _yCo);
 				GameEngine.GetInstance().NotifyCubeNChained(_xCo, _yCo, _type, gameObject);			
-				MusicManager.GetInstance().PlaySE(16,100,2);
+				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_CHAIN_OUT,100,2);
 				
 				return true;
 			}
@@ -569,7 +569,7 @@ public class GameCube : MonoBehaviour
 				Debug.Log ("InvokeDestroyEffect   d chain");
 				EnableChain1 ();
 				StageManager.GetInstance().SetBackgroundChain1 (_xCo, _yCo);
-				MusicManager.GetInstance().PlaySE(16,100,2);
+				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_CHAIN_OUT,100,2);
 				return true;
 			}
 			
@@ -577,7 +577,7 @@ public class GameCube : MonoBehaviour
 				Debug.Log ("DestroyByChui   T chain");
 				EnableChain2 ();
 				StageManager.GetInstance().SetBackgroundChain2 (_xCo, _yCo);
-				MusicManager.GetInstance().PlaySE(21,100,2);
+				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ROCK,100,2);
 				
 				//破碎的帧动效
 				GameObject effect = Instantiate (DestroyRockPrefab) as GameObject;
@@ -615,7 +615,7 @@ public class GameCube : MonoBehaviour
 			
 			//销毁发射子弹
 			InvokeCubeAttack();
-			SetCubeType(0);
+			SetCubeType(GameEngine.GAME_CUBE_NONE);
 			
 			// The engine receives the burst effect object while the tile itself is destroyed later
 			// by NotifyDestroyed.

@@ -44,7 +44,7 @@ public class GameCubeBackground : MonoBehaviour {
 	void DestroyByChui() {
 		// The cost is charged before the engine is asked to break the wall.
 		UserManager.GetInstance ().UseCorns (UserManager.GetInstance().CHUI_COST_CORNS);
-		MusicManager.GetInstance().PlaySE(3,100,1);
+		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_DESTROY,100,1);
 		GameEngine.GetInstance().DestroyWallByChui(_xCo, _yCo);
 	}
 }

@@ -184,7 +184,7 @@ public class GameEngine : MonoBehaviour
 					{
 						SoundTool.PlaySoundSE2(MusicManager.GetInstance().buttonClick,100,1f,false);
 					}
-					MessageWindow.GetInstance().ShowMessage("Tips", "Are you sure to quit game?",7);
+					MessageWindow.GetInstance().ShowMessage("Tips", "Are you sure to quit game?",MessageWindow.MESSAGE_WINDOW_QUIT_GAME);
 					break;
 				}
 			}
@@ -270,7 +270,7 @@ public class GameEngine : MonoBehaviour
 					{
 						if(_timeFrameIndex%(timeBonusFrame*8)==0)
 						{
-							MusicManager.GetInstance().PlaySE(18,100,2);
+							MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_CORNS,100,2);
 						}
 						UserManager.GetInstance().AddCorns(timeBonusFrame);
 					}		
@@ -593,19 +593,19 @@ public class GameEngine : MonoBehaviour
 		switch(magicFactor)
 		{
 			case 2:
-			MusicManager.GetInstance().PlaySE(8,100,3);	
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_COMBO_2,100,3);	
 			break;
 			case 3:
-			MusicManager.GetInstance().PlaySE(9,100,3);	
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_COMBO_3,100,3);	
 			break;
 			case 4:
-			MusicManager.GetInstance().PlaySE(10,100,3);	
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_COMBO_4,100,3);	
 			break;
 			case 5:
-			MusicManager.GetInstance().PlaySE(11,100,3);	
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_COMBO_5,100,3);	
 			break;
 			case 6:
-			MusicManager.GetInstance().PlaySE(12,100,3);	
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_COMBO_6,100,3);	
 			break;
 			case 7:
 			case 8:
@@ -621,7 +621,7 @@ public class GameEngine : MonoBehaviour
 			case 18:
 			case 19:
 			case 20:
-			MusicManager.GetInstance().PlaySE(13,100,3);	
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_COMBO_7,100,3);	
 			break;
 		}
 		return magicFactor;
@@ -855,7 +855,7 @@ public class GameEngine : MonoBehaviour
 		}
 		_gameStartTime=_gameStartTime.AddSeconds(second);
 		
-		MusicManager.GetInstance().PlaySE(7,100,3);
+		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_CLOCK,100,3);
 	}
 	
 	bool CheckCanMove(int xCo, int yCo)
@@ -1205,12 +1205,12 @@ public class GameEngine : MonoBehaviour
 				||StageManager.GetInstance().BackgroundBlockDChain(xCo-1,yCo)
 				||StageManager.GetInstance().BackgroundBlockTChain(xCo-1,yCo)))
 				{
-					if(_data[xCo-1,yCo]==0)
+					if(_data[xCo-1,yCo]==GAME_CUBE_NONE)
 					{
 						int fallNOneLevel=0;
 						for(int i=xCo-1;i>=0;i--)
 						{//count the fall number
-							if(_data[i,yCo]==0&&!StageManager.GetInstance().BackgroundBlockWall(i,yCo)
+							if(_data[i,yCo]==GAME_CUBE_NONE&&!StageManager.GetInstance().BackgroundBlockWall(i,yCo)
 							&&!(StageManager.GetInstance().BackgroundBlockChain(i,yCo)
 							||StageManager.GetInstance().BackgroundBlockDChain(i,yCo)
 							||StageManager.GetInstance().BackgroundBlockTChain(i,yCo)))
@@ -1223,7 +1223,7 @@ public class GameEngine : MonoBehaviour
 						
 						GameCube gc=cube.GetComponent(typeof(GameCube)) as GameCube;
 						gc.FallNLevel(fallNOneLevel);
-						_data[xCo,yCo]=0;
+						_data[xCo,yCo]=GAME_CUBE_NONE;
 						Debug.Log("CubeAtPosition fall N level  1");
 						_moveCubeY=_moveCubeY=-1;
 						return;
@@ -1373,7 +1373,7 @@ public class GameEngine : MonoBehaviour
 					continue;
 				}
 				
-				if(!InState(GAME_STATE_INIT)&&_data[i,j]==0)
+				if(!InState(GAME_STATE_INIT)&&_data[i,j]==GAME_CUBE_NONE)
 				{
 					continue;
 				}
@@ -1399,7 +1399,7 @@ public class GameEngine : MonoBehaviour
 					}
 					return true;
 				}
-				if(i>=1&&_data[i-1,j]==0&&!(StageManager.GetInstance().BackgroundBlockWall(i-1,j)))
+				if(i>=1&&_data[i-1,j]==GAME_CUBE_NONE&&!(StageManager.GetInstance().BackgroundBlockWall(i-1,j)))
 				{
 					Debug.Log("CheckIfCanSwitch 2  i="+i+",j="+j+" - 1");
 					_data[i,j]=type;
@@ -1451,7 +1451,7 @@ public class GameEngine : MonoBehaviour
 					}
 					return true;
 				}
-				if(j>=1&&_data[i,j-1]==0&&!(StageManager.GetInstance().BackgroundBlockWall(i,j-1)))
+				if(j>=1&&_data[i,j-1]==GAME_CUBE_NONE&&!(StageManager.GetInstance().BackgroundBlockWall(i,j-1)))
 				{
 					Debug.Log("CheckIfCanSwitch 6  i="+i+",j="+j+" - 3");
 					_data[i,j]=type;
@@ -1483,7 +1483,7 @@ public class GameEngine : MonoBehaviour
 					}
 					return true;
 				}
-				if(j<colum-1&&_data[i,j+1]==0&&!(StageManager.GetInstance().BackgroundBlockWall(i,j+1)))
+				if(j<colum-1&&_data[i,j+1]==GAME_CUBE_NONE&&!(StageManager.GetInstance().BackgroundBlockWall(i,j+1)))
 				{
 					Debug.Log("CheckIfCanSwitch 8  i="+i+",j="+j+" - 4");
 					_data[i,j]=type;
@@ -1521,12 +1521,12 @@ public class GameEngine : MonoBehaviour
 				&&!StageManager.GetInstance().BackgroundBlockTChain(xCo-1,yCo)
 				)
 				{
-					if(_data[xCo-1,yCo]==0)
+					if(_data[xCo-1,yCo]==GAME_CUBE_NONE)
 					{
 						int fallNOneLevel=0;
 						for(int i=xCo-1;i>=0;i--)
 						{//count the fall number
-							if(_data[i,yCo]==0&&!StageManager.GetInstance().BackgroundBlockWall(i,yCo)
+							if(_data[i,yCo]==GAME_CUBE_NONE&&!StageManager.GetInstance().BackgroundBlockWall(i,yCo)
 							&&!StageManager.GetInstance().BackgroundBlockChain(i,yCo)
 							&&!StageManager.GetInstance().BackgroundBlockDChain(i,yCo)
 							&&!StageManager.GetInstance().BackgroundBlockTChain(i,yCo))
@@ -1539,7 +1539,7 @@ public class GameEngine : MonoBehaviour
 						GameCube gc=cube.GetComponent(typeof(GameCube)) as GameCube;
 						gc.FallNLevel(fallNOneLevel);
 						Debug.Log("NotifyCubeNChained  fall n level  2   N="+fallNOneLevel+",["+xCo+","+yCo+"]");
-						_data[xCo,yCo]=0;
+						_data[xCo,yCo]=GAME_CUBE_NONE;
 						FallNLevel(xCo,yCo,fallNOneLevel);
 						return;
 					}
@@ -1618,20 +1618,20 @@ public class GameEngine : MonoBehaviour
 		
 		
 		
-		if(_data[tx,ty]==0&&!StageManager.GetInstance().BackgroundBlockWall(tx,ty))
+		if(_data[tx,ty]==GAME_CUBE_NONE&&!StageManager.GetInstance().BackgroundBlockWall(tx,ty))
 		{
 			Debug.Log("NotifycubeDragged   move to a blank ");
 			GameCube gc2=cube.GetComponent(typeof(GameCube)) as GameCube;
 			gc2.SetGameCoordinate(tx,ty);
 			gc2.StartMove(1f);
-			_data[xCo,yCo]=0;
+			_data[xCo,yCo]=GAME_CUBE_NONE;
 			_cubeData[xCo,yCo]=null;
 			
 			if(direction!=HINT_DRECTION_LEFT)
 			{
 				if(_data[xCo,yCo]==GAME_CUBE_DESTROYING)
 				{
-					_data[xCo,yCo]=0;
+					_data[xCo,yCo]=GAME_CUBE_NONE;
 				}
 				FallOneLevel(xCo,yCo);
 			}
@@ -1681,7 +1681,7 @@ public class GameEngine : MonoBehaviour
 	
 	public void NotifyWallDestroyed(int xCo,int yCo,int lastX,int lastY)
 	{
-		_data[xCo,yCo]=0;
+		_data[xCo,yCo]=GAME_CUBE_NONE;
 		//background
 		StageManager.GetInstance().SetBackgroundBlank(lastX,lastY);
 		if(_backgroundBlock[lastX,lastY]!=null)
@@ -1708,12 +1708,12 @@ public class GameEngine : MonoBehaviour
 			&&!StageManager.GetInstance().BackgroundBlockTChain(xCo-1,yCo)
 			)
 			{
-				if(_data[xCo-1,yCo]==0&&openAbove)
+				if(_data[xCo-1,yCo]==GAME_CUBE_NONE&&openAbove)
 				{
 					int fallNOneLevel=0;
 					for(int i=xCo-1;i>=0;i--)
 					{//count the fall number
-						if(_data[i,yCo]==0&&!StageManager.GetInstance().BackgroundBlockWall(i,yCo)
+						if(_data[i,yCo]==GAME_CUBE_NONE&&!StageManager.GetInstance().BackgroundBlockWall(i,yCo)
 						&&!StageManager.GetInstance().BackgroundBlockChain(i,yCo)
 						&&!StageManager.GetInstance().BackgroundBlockDChain(i,yCo)
 						&&!StageManager.GetInstance().BackgroundBlockTChain(i,yCo))
@@ -1724,7 +1724,7 @@ public class GameEngine : MonoBehaviour
 						}
 					}
 					Debug.Log("NotifyCubeNChained  fall n level  2   N="+fallNOneLevel+",["+xCo+","+yCo+"]");
-					_data[xCo,yCo]=0;
+					_data[xCo,yCo]=GAME_CUBE_NONE;
 					FallNLevel(xCo,yCo,fallNOneLevel+1);
 				}else{
 					FallOneLevel(xCo,yCo);
@@ -1739,7 +1739,7 @@ public class GameEngine : MonoBehaviour
 	
 	public void NotifyCubeDestroyed(int xCo,int yCo,GameObject cube ,int lastX,int lastY,bool checkWall=true)
 	{
-		_data[xCo,yCo]=0;
+		_data[xCo,yCo]=GAME_CUBE_NONE;
 		//background
 		if(StageManager.GetInstance().BackgroundBlockBLANK_W(lastX,lastY))
 		{
@@ -1801,7 +1801,7 @@ public class GameEngine : MonoBehaviour
 			sprite.spriteName="cubeBackground1";
 			sprite.alpha=1f;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(2,100,3);		
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_FALL_GROUND,100,3);		
 		}else if(StageManager.GetInstance().BackgroundBlockWall2(xCo,yCo))
 		{
 			StageManager.GetInstance().SetBackgroundWall1(xCo,yCo);
@@ -1809,7 +1809,7 @@ public class GameEngine : MonoBehaviour
 			sprite.spriteName="cubeBackground7";
 			sprite.alpha=1f;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(21,100,2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ROCK,100,2);
 			
 			GameObject go=Instantiate(DestroyWallEffectPrefab) as GameObject;
 			go.transform.position=new Vector3(sprite.transform.position.x,sprite.transform.position.y,sprite.transform.position.z-0.1f);
@@ -1820,7 +1820,7 @@ public class GameEngine : MonoBehaviour
 			sprite.spriteName="cubeBackground";
 			sprite.alpha=1f;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(21,100,2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ROCK,100,2);
 			
 			GameObject go=Instantiate(DestroyWallEffectPrefab) as GameObject;
 			go.transform.position=new Vector3(sprite.transform.position.x,sprite.transform.position.y,sprite.transform.position.z-0.1f);
@@ -1840,7 +1840,7 @@ public class GameEngine : MonoBehaviour
 			sprite.spriteName="cubeBackground7";
 			sprite.alpha=1f;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(21,100,2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ROCK,100,2);
 			
 			GameObject go=Instantiate(DestroyWallEffectPrefab) as GameObject;
 			go.transform.position=new Vector3(sprite.transform.position.x,sprite.transform.position.y,sprite.transform.position.z-0.1f);
@@ -1851,7 +1851,7 @@ public class GameEngine : MonoBehaviour
 			sprite.spriteName="cubeBackground";
 			sprite.alpha=1f;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(21,100,2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ROCK,100,2);
 			
 			
 			GameObject go=Instantiate(DestroyWallEffectPrefab) as GameObject;
@@ -1986,12 +1986,12 @@ public class GameEngine : MonoBehaviour
 					&& !StageManager.GetInstance().BackgroundBlockTChain(gc.GetCOX(),gc.GetCOY()))
 					{
 					
-						_data[gc.GetCOX(),gc.GetCOY()]=0;
+						_data[gc.GetCOX(),gc.GetCOY()]=GAME_CUBE_NONE;
 						gc.FallNLevel(N);
 						Debug.Log("FallNLevel  [x="+xCo+",y="+yCo+"]    DO");
 					}
 				}else{
-					_data[gc.GetCOX(),gc.GetCOY()]=0;
+					_data[gc.GetCOX(),gc.GetCOY()]=GAME_CUBE_NONE;
 					gc.FallNLevel(N);
 					Debug.Log("FallNLevel  [x="+xCo+",y="+yCo+"]    DO");
 				}
@@ -2082,11 +2082,11 @@ public class GameEngine : MonoBehaviour
 					&& !StageManager.GetInstance().BackgroundBlockDChain(gc.GetCOX(),gc.GetCOY()) 
 					&& !StageManager.GetInstance().BackgroundBlockTChain(gc.GetCOX(),gc.GetCOY()))
 					{
-						_data[gc.GetCOX(),gc.GetCOY()]=0;
+						_data[gc.GetCOX(),gc.GetCOY()]=GAME_CUBE_NONE;
 						gc.FallOneLevel();
 					}
 				}else{
-					_data[gc.GetCOX(),gc.GetCOY()]=0;
+					_data[gc.GetCOX(),gc.GetCOY()]=GAME_CUBE_NONE;
 					gc.FallOneLevel();
 				}
 			}

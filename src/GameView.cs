@@ -122,7 +122,7 @@ public class GameView : MonoBehaviour {
 		iTween.ScaleTo(_completeLevelPanel.gameObject, iTween.Hash("scale", new Vector3(1f, 1f, 1f),  "time", tweenInTime, "islocal", true,
 															"onComplete", "OnCompleteLevelFadeInComplete", "onCompleteTarget", this.gameObject));
 
-		MusicManager.GetInstance().PlaySE(22, 100, 2);
+		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_COMPLETE, 100, 2);
 	}
 	//user victory close
 	public void	StageVictoryClose(){
@@ -208,7 +208,7 @@ public class GameView : MonoBehaviour {
 
 	}
 	public void NextStage(){
-		MusicManager.GetInstance().PlaySE(15, 100, 2);
+		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_STAGE_COMPLETE, 100, 2);
 		iTween.ScaleTo(_nextStagePanel.gameObject, iTween.Hash("scale", new Vector3(0.2f, 0.2f, 0.2f), "time",tweenOutTime, "islocal", true,
 															"onComplete", "OnNextStagePanelFadeOutComplete", "onCompleteTarget", this.gameObject));
 		// Runs alongside the scale tween, moving the panel toward the top-left while it shrinks.

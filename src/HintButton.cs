@@ -19,10 +19,10 @@ public class HintButton : MonoBehaviour {
 			return;
 		}
 		if(UserManager.GetInstance().Corns < UserManager.GetInstance().HINT_COST_CORNS){
-			MessageWindow.GetInstance().ShowMessage("", "Not enough gold coins!!! get more???", 5);
+			MessageWindow.GetInstance().ShowMessage("", "Not enough gold coins!!! get more???", MessageWindow.MESSAGE_WINDOW_PURCHASE_IN_GAME);
 			return;
 		}
-		MusicManager.GetInstance().PlaySE(14, 100, 3);
+		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MGIC_ORIG, 100, 3);
 		GameEngine.GetInstance().Hint();
 		// Coins are deducted only after the hint has been given.
 		UserManager.GetInstance().UseCorns(UserManager.GetInstance().HINT_COST_CORNS);

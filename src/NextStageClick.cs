@@ -23,8 +23,7 @@ public class NextStageClick : MonoBehaviour {
 		// gives 2-5.
 		int area = (stage-1) / MapPanel.GetInstance().CityNumPerStage +1;
 		int city = stage % MapPanel.GetInstance().CityNumPerStage;
-		// This fallback hardcodes 5 rather than CityNumPerStage.
-		if(city == 0)city = 5;
+		if(city == 0)city = MapPanel.GetInstance().CityNumPerStage;
 		label.text = "Stage " + area + "-" + city;
 	}
 }

@@ -15,6 +15,6 @@ public class PauseBackButton1 : MonoBehaviour {
 		// The engine is destroyed before leaving, then the menu music plays.
 		GameEngine.GetInstance().GameDestroy();
 		GameView.GetInstance().BackMainMenuEx();
-		MusicManager.GetInstance().PlayBGM(2, 100);
+		MusicManager.GetInstance().PlayBGM(MusicManager.BGM_CLIP_MAINMENU, 100);
 	}
 }

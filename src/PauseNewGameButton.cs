@@ -18,11 +18,11 @@ public class PauseNewGameButton : MonoBehaviour {
 			return;
 		}
 		if(UserManager.GetInstance().Corns < UserManager.GetInstance().CONTINUE_COST_CORNS){
-			MessageWindow.GetInstance().ShowMessage("", "Not enough gold coins!!! get more???", 5);
+			MessageWindow.GetInstance().ShowMessage("", "Not enough gold coins!!! get more???", MessageWindow.MESSAGE_WINDOW_PURCHASE_IN_GAME);
 			return;
 		}
 		GameView.GetInstance().RestartLevel();
-		MusicManager.GetInstance().PlaySE(19, 100, 2);
+		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_USE_CORNS, 100, 2);
 		// Charged after RestartLevel, even if that returned early because the game was not paused.
 		UserManager.GetInstance().UseCorns(UserManager.GetInstance().CONTINUE_COST_CORNS);
 	}

@@ -11,7 +11,7 @@ public class PlayGameButton : MonoBehaviour
 						MapPanel.GetInstance ().GoStage (UserManager.GetInstance ().Stage);
 						UIManager.GetInstance ().ShowView (6);
 				} else {
-						MessageWindow.GetInstance ().ShowMessage ("Are you sure?", "Your old game will be lost, go on?", 1);
+						MessageWindow.GetInstance ().ShowMessage ("Are you sure?", "Your old game will be lost, go on?", MessageWindow.MESSAGE_WINDOW_NEW_GAME_CONFIRM);
 				}
 		}
 }

@@ -17,10 +17,10 @@ public class RefreshButton : MonoBehaviour {
 			return;
 		}
 		if(UserManager.GetInstance().Corns < UserManager.GetInstance().REFRESH_COST_CORNS){
-			MessageWindow.GetInstance().ShowMessage("", "Not enough gold coins!!! get more???", 5);
+			MessageWindow.GetInstance().ShowMessage("", "Not enough gold coins!!! get more???", MessageWindow.MESSAGE_WINDOW_PURCHASE_IN_GAME);
 			return;
 		}
-		MusicManager.GetInstance().PlaySE(4, 100, 2);		
+		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_LIGHT, 100, 2);		
 		// The board is reshuffled before the coins are charged.
 		GameEngine.GetInstance().GameReinit();
 		UserManager.GetInstance().UseCorns(UserManager.GetInstance().REFRESH_COST_CORNS);

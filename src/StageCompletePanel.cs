@@ -51,12 +51,12 @@ public class StageCompletePanel : MonoBehaviour {
 		if(v){
 			// Repeat calls while shown are ignored, so the sound and animation do not restart.
 			if(_show)return;
-			transform.localScale = new Vector3(3f, 3f, 3f);
+			transform.localScale = new Vector3(SCALE_FACTOR, SCALE_FACTOR, SCALE_FACTOR);
 			// Position is reset each time because the previous fly-up moved it.
 			transform.localPosition = origPostion;
 			frameIndex = 0;
 			_show = true;
-			MusicManager.GetInstance().PlaySE(15, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_STAGE_COMPLETE, 100, 2);
 		}else{
 			transform.localScale = new Vector3(0, 0, 0);
 			_show = false;

@@ -30,9 +30,9 @@ public class TestContinuePlayButton : MonoBehaviour
 			UIManager.GetInstance ().ShowView (6);
 		} else {
 			if (UserManager.GetInstance ().Corns < UserManager.GetInstance ().CONTINUE_COST_CORNS) {
-				MessageWindow.GetInstance ().ShowMessage (string.Empty, "Not enough gold coins, get more now?", 2);
+				MessageWindow.GetInstance ().ShowMessage (string.Empty, "Not enough gold coins, get more now?", MessageWindow.MESSAGE_WINDOW_BUY_CORNS_CONFIRM);
 			} else {
-				MusicManager.GetInstance ().PlaySE (19, 100, 2);
+				MusicManager.GetInstance ().PlaySE (MusicManager.SE_CLIP_USE_CORNS, 100, 2);
 
 				UserManager.GetInstance ().UseCorns (UserManager.GetInstance ().CONTINUE_COST_CORNS);
 				MapPanel.GetInstance ().GoStage (UserManager.GetInstance ().Stage);

@@ -17,10 +17,10 @@ public class TimePlusButton : MonoBehaviour {
 			return;
 		}
 		if(UserManager.GetInstance().Corns < UserManager.GetInstance().TIMEPLUS_COST_CORNS){
-			MessageWindow.GetInstance().ShowMessage("", "Not enough gold coins!!! get more???", 5);
+			MessageWindow.GetInstance().ShowMessage("", "Not enough gold coins!!! get more???", MessageWindow.MESSAGE_WINDOW_PURCHASE_IN_GAME);
 			return;
 		}
-		MusicManager.GetInstance().PlaySE(7, 100, 3);
+		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_CLOCK, 100, 3);
 		// Adds a fixed 60, presumably seconds, before the coins are charged.
 		GameEngine.GetInstance().AddTime(60f);
 		UserManager.GetInstance().UseCorns(UserManager.GetInstance().TIMEPLUS_COST_CORNS);

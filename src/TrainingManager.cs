@@ -222,7 +222,7 @@ public  class TrainingManager : MonoBehaviour
 	{
 		// Steps 1 to 3 are triggered from elsewhere; this chain only goes on once all three are
 		// done.
-		if (!stepFlag[1] || !stepFlag[3] || !stepFlag[2]) {
+		if (!stepFlag[TRAINING_STEP_SWAP] || !stepFlag[TRAINING_STEP_STONE] || !stepFlag[TRAINING_STEP_VICTORY]) {
             return;
         }
         Debug.Log(" CheckNext enter ");
