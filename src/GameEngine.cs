@@ -913,13 +913,13 @@ public class GameEngine : MonoBehaviour
 		GameObject cube;
 		GameCube gc;
 		
-		cube=((GameObject) _cubeData[_switchingCube1X,_switchingCube1Y]);
+		cube=_cubeData[_switchingCube1X,_switchingCube1Y];
 		gc=cube.GetComponent(typeof(GameCube)) as GameCube;
 		gc.SetGameCoordinate(_switchingCube2X,_switchingCube2Y);
 		gc.StartMove(1f);
 		_data[_switchingCube1X,_switchingCube1Y]=GAME_CUBE_SWITCHING;
 		
-		cube=((GameObject) _cubeData[_switchingCube2X,_switchingCube2Y]);
+		cube=_cubeData[_switchingCube2X,_switchingCube2Y];
 		gc=cube.GetComponent(typeof(GameCube)) as GameCube;
 		gc.SetGameCoordinate(_switchingCube1X,_switchingCube1Y);
 		gc.StartMove(1f);
@@ -946,13 +946,13 @@ public class GameEngine : MonoBehaviour
 		GameObject cube;
 		GameCube gc;
 		
-		cube=((GameObject) _cubeData[_pressedCubeX,_pressedCubeY]);
+		cube=_cubeData[_pressedCubeX,_pressedCubeY];
 		gc=cube.GetComponent(typeof(GameCube)) as GameCube;
 		gc.SetGameCoordinate(xCo,yCo);
 		gc.StartMove(1.2f);
 		_data[_pressedCubeX,_pressedCubeY]=GAME_CUBE_SWITCHING;
 		
-		cube=((GameObject) _cubeData[xCo,yCo]);
+		cube=_cubeData[xCo,yCo];
 		gc=cube.GetComponent(typeof(GameCube)) as GameCube;
 		gc.SetGameCoordinate(_pressedCubeX,_pressedCubeY);
 		gc.StartMove(1f);

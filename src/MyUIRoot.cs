@@ -44,57 +44,57 @@ public class MyUIRoot : MonoBehaviour
 			_uiRoot.manualHeight = 800;	
 			// Equals 1.3333 for 480x800, that is 640 / 480, fitting a 640-wide layout.
 			_uiCamera.orthographicSize = 1.3333f;
-			GameObject _go = GameObject.Find ("GameEngine").gameObject;
+			GameObject go = GameObject.Find ("GameEngine");
 			// Every branch scales GameEngine by 2 / manualHeight; at 800 that is 0.0025.
-			_go.transform.localScale = new Vector3 (2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight);
+			go.transform.localScale = new Vector3 (2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight);
 			// The offset moves a 640x960 layout's center to the origin; at 800 that is -0.8, -1.2.
-			_go.transform.localPosition = new Vector3 (-640.0f / _uiRoot.manualHeight, -960f / _uiRoot.manualHeight, _go.transform.localPosition.z);
+			go.transform.localPosition = new Vector3 (-640.0f / _uiRoot.manualHeight, -960f / _uiRoot.manualHeight, go.transform.localPosition.z);
 		} else if (Screen.height == 854 && Screen.width == 480) {
 			//Android hd+
 			_uiRoot.manualHeight = 854;	
 			_uiCamera.orthographicSize = 1.3333f;
-			GameObject _go = GameObject.Find ("GameEngine").gameObject;
-			_go.transform.localScale = new Vector3 (2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight);
-			_go.transform.localPosition = new Vector3 (-640.0f / _uiRoot.manualHeight, -960f / _uiRoot.manualHeight, _go.transform.localPosition.z);
+			GameObject go = GameObject.Find ("GameEngine");
+			go.transform.localScale = new Vector3 (2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight);
+			go.transform.localPosition = new Vector3 (-640.0f / _uiRoot.manualHeight, -960f / _uiRoot.manualHeight, go.transform.localPosition.z);
 		} else if (Screen.height == 1280 && Screen.width == 800) {
 			//nexus 7
 			_uiRoot.manualHeight = 1280;	
 			// Equals 640 / 800, the width ratio.
 			_uiCamera.orthographicSize = 0.8f;
-			GameObject _go = GameObject.Find ("GameEngine").gameObject;
-			_go.transform.localScale = new Vector3 (2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight);
-			_go.transform.localPosition = new Vector3 (-640.0f / _uiRoot.manualHeight, -960f / _uiRoot.manualHeight, _go.transform.localPosition.z);
+			GameObject go = GameObject.Find ("GameEngine");
+			go.transform.localScale = new Vector3 (2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight);
+			go.transform.localPosition = new Vector3 (-640.0f / _uiRoot.manualHeight, -960f / _uiRoot.manualHeight, go.transform.localPosition.z);
 		} else if (Screen.height == 1280 && Screen.width == 720) {
 			//moto xoom
 			_uiRoot.manualHeight = 1280;	
 			// Equals 640 / 720.
 			_uiCamera.orthographicSize = 0.88889f;
-			GameObject _go = GameObject.Find ("GameEngine").gameObject;
-			_go.transform.localScale = new Vector3 (2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight);
-			_go.transform.localPosition = new Vector3 (-640.0f / _uiRoot.manualHeight, -960f / _uiRoot.manualHeight, _go.transform.localPosition.z);
+			GameObject go = GameObject.Find ("GameEngine");
+			go.transform.localScale = new Vector3 (2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight);
+			go.transform.localPosition = new Vector3 (-640.0f / _uiRoot.manualHeight, -960f / _uiRoot.manualHeight, go.transform.localPosition.z);
 		} else if (Screen.height == 320 && Screen.width == 240) {
 			//Android SD
 			_uiRoot.manualHeight = 320;	
 			// Gives 960 / 320 = 3, the height ratio.
 			_uiCamera.orthographicSize = 3f;
-			GameObject _go = GameObject.Find ("GameEngine").gameObject;
-			_go.transform.localScale = new Vector3 (2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight);
-			_go.transform.localPosition = new Vector3 (-640.0f / _uiRoot.manualHeight, -960f / _uiRoot.manualHeight, _go.transform.localPosition.z);
+			GameObject go = GameObject.Find ("GameEngine");
+			go.transform.localScale = new Vector3 (2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight);
+			go.transform.localPosition = new Vector3 (-640.0f / _uiRoot.manualHeight, -960f / _uiRoot.manualHeight, go.transform.localPosition.z);
 		} else if (Screen.height == 480 && Screen.width == 320) {
 			//Android HD
 			_uiRoot.manualHeight = 480;	
 			_uiCamera.orthographicSize = 2f;
-			GameObject _go = GameObject.Find ("GameEngine").gameObject;
-			_go.transform.localScale = new Vector3 (2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight);
-			_go.transform.localPosition = new Vector3 (-640.0f / _uiRoot.manualHeight, -960f / _uiRoot.manualHeight, _go.transform.localPosition.z);
+			GameObject go = GameObject.Find ("GameEngine");
+			go.transform.localScale = new Vector3 (2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight);
+			go.transform.localPosition = new Vector3 (-640.0f / _uiRoot.manualHeight, -960f / _uiRoot.manualHeight, go.transform.localPosition.z);
 		} else if (Screen.height == 960 && Screen.width == 640) {
 			//iPhone 4
 			_uiRoot.manualHeight = 960;	
 			// 640x960 matches the layout exactly, so the size is 1.
 			_uiCamera.orthographicSize = 1f;
-			GameObject _go = GameObject.Find ("GameEngine").gameObject;
-			_go.transform.localScale = new Vector3 (2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight);
-			_go.transform.localPosition = new Vector3 (-640.0f / _uiRoot.manualHeight, -960f / _uiRoot.manualHeight, _go.transform.localPosition.z);
+			GameObject go = GameObject.Find ("GameEngine");
+			go.transform.localScale = new Vector3 (2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight);
+			go.transform.localPosition = new Vector3 (-640.0f / _uiRoot.manualHeight, -960f / _uiRoot.manualHeight, go.transform.localPosition.z);
 		} else {
 			//auto force fit
 			SetAutoScreenParams ();
@@ -117,7 +117,7 @@ public class MyUIRoot : MonoBehaviour
 			_uiCamera.orthographicSize = match_y;
 		}
 		
-		GameObject go = GameObject.Find ("GameEngine").gameObject;
+		GameObject go = GameObject.Find ("GameEngine");
 		// Needs an object named "GameEngine" in the scene or this throws.
 		go.transform.localScale = new Vector3 (2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight, 2.0f / _uiRoot.manualHeight);
 		go.transform.localPosition = new Vector3 (-640.0f / _uiRoot.manualHeight, -960f / _uiRoot.manualHeight, go.transform.localPosition.z);

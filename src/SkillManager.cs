@@ -224,8 +224,5 @@ public class SkillManager : MonoBehaviour
 	
     public void InvokeSkill(int skillID)
     {
-        GameObject obj;
-
-        bool soundPlayed = false;
     }
 }
