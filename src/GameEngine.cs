@@ -200,9 +200,9 @@ public class GameEngine : MonoBehaviour
 		_pendingGameVictory=false;
 		_pendingFrameCount=0;
 
-		GameObject ga=transform.FindChild("Anchor").gameObject;
-		_gamePanel=ga.transform.FindChild("GamePanel").GetComponent(typeof(UIPanel)) as UIPanel;
-		_backgroundPanel=ga.transform.FindChild("BackgroundPanel").GetComponent(typeof(UIPanel)) as UIPanel;
+		GameObject anchor=transform.FindChild("Anchor").gameObject;
+		_gamePanel=anchor.transform.FindChild("GamePanel").GetComponent(typeof(UIPanel)) as UIPanel;
+		_backgroundPanel=anchor.transform.FindChild("BackgroundPanel").GetComponent(typeof(UIPanel)) as UIPanel;
 		if(_cubeTypeCount>7)
 		{
 			_cubeTypeCount=7;
@@ -666,14 +666,14 @@ public class GameEngine : MonoBehaviour
 		
 		if(count>=3)
 		{
-			bool b=false;
+			bool skillInvoked=false;
 			int delayCount=0;
 			if(_switching)
 			{
 				if(SkillManager.GetInstance().AddTypeEx(_data[xCo,yCo]))
 				{
 					Debug.Log("Invoke skill "+_data[xCo,yCo]);
-					b=true;
+					skillInvoked=true;
 				}
 				
 				if(StageManager.GetInstance().CurrentStage==1)
@@ -697,7 +697,7 @@ public class GameEngine : MonoBehaviour
 				magicFactor++;
 			}
 			
-			if(b)
+			if(skillInvoked)
 			{
 				InvokeSkillMagic(xCo,yCo,_data[xCo,yCo]);
 			}
@@ -706,7 +706,7 @@ public class GameEngine : MonoBehaviour
 			{
 				if(IsCubeOfType(i,yCo,_data[xCo,yCo]))
 				{
-					if(b&&_data[xCo,yCo]!=GAME_CUBE_WOOD)
+					if(skillInvoked&&_data[xCo,yCo]!=GAME_CUBE_WOOD)
 					{
 						InvokeSkillMagic(i,yCo,_data[xCo,yCo]);
 					}
@@ -723,7 +723,7 @@ public class GameEngine : MonoBehaviour
 			{
 				if(IsCubeOfType(i,yCo,_data[xCo,yCo]))
 				{
-					if(b&&_data[xCo,yCo]!=GAME_CUBE_WOOD)
+					if(skillInvoked&&_data[xCo,yCo]!=GAME_CUBE_WOOD)
 					{
 						InvokeSkillMagic(i,yCo,_data[xCo,yCo]);
 					}
@@ -761,12 +761,12 @@ public class GameEngine : MonoBehaviour
 		
 		if(count>=3)
 		{
-			bool b=false;
+			bool skillInvoked=false;
 			if(_switching)
 			{
 				if(SkillManager.GetInstance().AddTypeEx(_data[xCo,yCo]))
 				{
-					b=true;
+					skillInvoked=true;
 					Debug.Log("Invoke skill "+_data[xCo,yCo]);
 				}
 				
@@ -793,7 +793,7 @@ public class GameEngine : MonoBehaviour
 			
 			DestroyCube(xCo,yCo,0);
 			
-			if(b)
+			if(skillInvoked)
 			{
 				InvokeSkillMagic(xCo,yCo,_data[xCo,yCo]);
 			}
@@ -802,7 +802,7 @@ public class GameEngine : MonoBehaviour
 			{
 				if(IsCubeOfType(xCo,i,_data[xCo,yCo]))
 				{
-					if(b&&_data[xCo,yCo]!=GAME_CUBE_WOOD)
+					if(skillInvoked&&_data[xCo,yCo]!=GAME_CUBE_WOOD)
 					{
 						InvokeSkillMagic(xCo,i,_data[xCo,yCo]);
 					}
@@ -816,7 +816,7 @@ public class GameEngine : MonoBehaviour
 			{
 				if(IsCubeOfType(xCo,i,_data[xCo,yCo]))
 				{
-					if(b&&_data[xCo,yCo]!=GAME_CUBE_WOOD)
+					if(skillInvoked&&_data[xCo,yCo]!=GAME_CUBE_WOOD)
 					{
 						InvokeSkillMagic(xCo,i,_data[xCo,yCo]);
 					}
@@ -1008,9 +1008,9 @@ public class GameEngine : MonoBehaviour
 		{
 			_background1Panel.gameObject.active=true;
 			
-			GameObject gop=_background1Panel.transform.FindChild("Character-Panel").gameObject;
-			UISprite s1=gop.transform.FindChild("character1").GetComponent(typeof(UISprite)) as UISprite;
-			UISprite s2=gop.transform.FindChild("character2").GetComponent(typeof(UISprite)) as UISprite;
+			GameObject characterPanel=_background1Panel.transform.FindChild("Character-Panel").gameObject;
+			UISprite s1=characterPanel.transform.FindChild("character1").GetComponent(typeof(UISprite)) as UISprite;
+			UISprite s2=characterPanel.transform.FindChild("character2").GetComponent(typeof(UISprite)) as UISprite;
 			
 			s1.spriteName="character"+(UserManager.GetInstance().Stage/10+1).ToString();
 			s2.spriteName="character"+(UserManager.GetInstance().Stage/10+2).ToString();
@@ -1107,40 +1107,40 @@ public class GameEngine : MonoBehaviour
 	void FixColum(int col)
 	{
 		GameCube gc;
-		GameObject fgo=null;
-		bool[] tmp=new bool[row];
+		GameObject duplicate=null;
+		bool[] filled=new bool[row];
 		for(int i=0;i<row;i++)
 		{
-			tmp[i]=false;
+			filled[i]=false;
 		}
 		foreach(GameObject go in allCubes)
 		{
 			gc=go.GetComponent(typeof(GameCube)) as GameCube;
 			if(gc.GetCOY()==col)
 			{
-				if(tmp[gc.GetCOX()])
+				if(filled[gc.GetCOX()])
 				{//duplicate
-					fgo=go;
+					duplicate=go;
 				}else{
-					tmp[gc.GetCOX()]=true;
+					filled[gc.GetCOX()]=true;
 					_data[gc.GetCOX(),col]=gc.GetCubeType();
 					_cubeData[gc.GetCOX(),col]=go;
 				}
 			}
 		}
 		
-		if(fgo!=null)
+		if(duplicate!=null)
 		{
 			int i=0;
 			for(;i<row;i++)
 			{
-				if(!tmp[i])
+				if(!filled[i])
 				{
 					break;
 				}
 			}
 			
-			gc=fgo.GetComponent(typeof(GameCube)) as GameCube;
+			gc=duplicate.GetComponent(typeof(GameCube)) as GameCube;
 			gc.SetGameCoordinate(i,col);
 			gc.StartMove(1f);
 		}
@@ -1264,7 +1264,7 @@ public class GameEngine : MonoBehaviour
 			GameReinit();
 		}
 	}
-	bool CheckIfCanWitchSingle(int xCo,int yCo,int type)
+	bool CheckIfCanSwitchSingle(int xCo,int yCo,int type)
 	{
 		int count;
 		int i;
@@ -1388,7 +1388,7 @@ public class GameEngine : MonoBehaviour
 				StageManager.GetInstance().BackgroundBlockDChain(i-1,j)||
 				StageManager.GetInstance().BackgroundBlockTChain(i-1,j)||
 				StageManager.GetInstance().BackgroundBlockWall(i-1,j))
-				&&CheckIfCanWitchSingle(i-1,j,type))
+				&&CheckIfCanSwitchSingle(i-1,j,type))
 				{
 					Debug.Log("CheckIfCanSwitch 1  i="+i+",j="+j+" - 1");
 					_data[i,j]=type;
@@ -1420,7 +1420,7 @@ public class GameEngine : MonoBehaviour
 				StageManager.GetInstance().BackgroundBlockDChain(i+1,j)||
 				StageManager.GetInstance().BackgroundBlockTChain(i+1,j)||
 				StageManager.GetInstance().BackgroundBlockWall(i+1,j))
-				&&CheckIfCanWitchSingle(i+1,j,type))
+				&&CheckIfCanSwitchSingle(i+1,j,type))
 				{
 					Debug.Log("CheckIfCanSwitch 3  i="+i+",j="+j+" - 2");
 					_data[i,j]=type;
@@ -1441,7 +1441,7 @@ public class GameEngine : MonoBehaviour
 				StageManager.GetInstance().BackgroundBlockDChain(i,j-1)||
 				StageManager.GetInstance().BackgroundBlockTChain(i,j-1)||
 				StageManager.GetInstance().BackgroundBlockWall(i,j-1))
-				&&CheckIfCanWitchSingle(i,j-1,type))
+				&&CheckIfCanSwitchSingle(i,j-1,type))
 				{
 					_data[i,j]=type;
 					StoreHint(i,j,HINT_DRECTION_LEFT);
@@ -1472,7 +1472,7 @@ public class GameEngine : MonoBehaviour
 				StageManager.GetInstance().BackgroundBlockDChain(i,j+1)||
 				StageManager.GetInstance().BackgroundBlockTChain(i,j+1)||
 				StageManager.GetInstance().BackgroundBlockWall(i,j+1))
-				&&CheckIfCanWitchSingle(i,j+1,type))
+				&&CheckIfCanSwitchSingle(i,j+1,type))
 				{
 					Debug.Log("CheckIfCanSwitch 7  i="+i+",j="+j+" - 4");
 					_data[i,j]=type;
@@ -1944,13 +1944,13 @@ public class GameEngine : MonoBehaviour
 	
 	public void FallNLevel(int xCo,int yCo,int N)
 	{
-		bool flag=false;
-		bool flag2=false;
+		bool wallAbove=false;
+		bool openAboveWall=false;
 		int wallX=0;
 		GameCube gc;
 		for(int i=xCo;i<row;i++)
 		{
-			if(flag)
+			if(wallAbove)
 			{
 				if(StageManager.GetInstance().BackgroundBlockWall(i,yCo) 
 				|| StageManager.GetInstance().BackgroundBlockChain(i,yCo)
@@ -1959,7 +1959,7 @@ public class GameEngine : MonoBehaviour
 				{
 					continue;
 				}else{
-					flag2=true;
+					openAboveWall=true;
 				}
 			}else{
 				if(StageManager.GetInstance().BackgroundBlockWall(i,yCo) 
@@ -1967,7 +1967,7 @@ public class GameEngine : MonoBehaviour
 				|| StageManager.GetInstance().BackgroundBlockDChain(i,yCo)
 				|| StageManager.GetInstance().BackgroundBlockTChain(i,yCo))
 				{
-					flag=true;
+					wallAbove=true;
 					wallX=i;
 				}else{
 				}
@@ -1979,7 +1979,7 @@ public class GameEngine : MonoBehaviour
 			gc=go.GetComponent(typeof(GameCube)) as GameCube;
 			if(gc.GetCOY()==yCo&&gc.GetCOX()>xCo)
 			{
-				if(flag)
+				if(wallAbove)
 				{
 					if(gc.GetCOX()<=wallX&&!StageManager.GetInstance().BackgroundBlockChain(gc.GetCOX(),gc.GetCOY()) 
 					&& !StageManager.GetInstance().BackgroundBlockDChain(gc.GetCOX(),gc.GetCOY()) 
@@ -1998,7 +1998,7 @@ public class GameEngine : MonoBehaviour
 			}
 		}
 		//fall one cube yiti
-		if(!flag2)
+		if(!openAboveWall)
 		{
 			int wallBeyong=0;
 			for(int i=row-1;i>=0;i--)
@@ -2040,13 +2040,13 @@ public class GameEngine : MonoBehaviour
 	
 	public void FallOneLevel(int xCo,int yCo)
 	{
-		bool flag=false;
-		bool flag2=false;
+		bool wallAbove=false;
+		bool openAboveWall=false;
 		int wallX=0;
 		GameCube gc;
 		for(int i=xCo;i<row;i++)
 		{
-			if(flag)
+			if(wallAbove)
 			{
 				if(StageManager.GetInstance().BackgroundBlockWall(i,yCo) 
 				|| StageManager.GetInstance().BackgroundBlockChain(i,yCo)
@@ -2055,7 +2055,7 @@ public class GameEngine : MonoBehaviour
 				{
 					continue;
 				}else{
-					flag2=true;
+					openAboveWall=true;
 				}
 			}else{
 				if(StageManager.GetInstance().BackgroundBlockWall(i,yCo) 
@@ -2063,7 +2063,7 @@ public class GameEngine : MonoBehaviour
 				|| StageManager.GetInstance().BackgroundBlockDChain(i,yCo)
 				|| StageManager.GetInstance().BackgroundBlockTChain(i,yCo))
 				{
-					flag=true;
+					wallAbove=true;
 					wallX=i;
 				}else if(_data[i,yCo]>=GAME_CUBE_TYPE1  && _data[i,yCo]<=_cubeTypeCount && _cubeData[i,yCo]!=null)
 				{
@@ -2076,7 +2076,7 @@ public class GameEngine : MonoBehaviour
 			gc=go.GetComponent(typeof(GameCube)) as GameCube;
 			if(gc.GetCOY()==yCo&&gc.GetCOX()>xCo)
 			{
-				if(flag)
+				if(wallAbove)
 				{
 					if(gc.GetCOX()<=wallX&&!StageManager.GetInstance().BackgroundBlockChain(gc.GetCOX(),gc.GetCOY()) 
 					&& !StageManager.GetInstance().BackgroundBlockDChain(gc.GetCOX(),gc.GetCOY()) 
@@ -2092,7 +2092,7 @@ public class GameEngine : MonoBehaviour
 			}
 		}
 		//fall one cube yiti
-		if(!flag2)
+		if(!openAboveWall)
 		{
 			int wallBeyong=0;
 			for(int i=row-1;i>=0;i--)
