@@ -179,8 +179,8 @@ public class FacebookConnection : MonoBehaviour
 
 		List<object> permission = FacebookBinding.getSessionPermissions(); 
 
-		for (int  item = 0; item < permission.Count; item++ ){
-			Debug.Log("RequestPublishPermision  permission: +"+permission[item].ToString());
+		for (int i = 0; i < permission.Count; i++ ){
+			Debug.Log("RequestPublishPermision  permission: +"+permission[i].ToString());
 		}
 		if(permission.Contains("publish_actions")){
 			Debug.Log("RequestPublishPermision  have publish_actions");

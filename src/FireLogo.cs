@@ -9,7 +9,7 @@ public class FireLogo : MonoBehaviour {
 	
 	private  const int DELAY_FRAME_COUNT = 30;
 	private  const int LAST_FRAME_COUNT = 100;
-	private  const int DOT_TIME_GAPE_BY_FRAME = 5;
+	private  const int DOT_TIME_GAP_BY_FRAME = 5;
 
 	public GameObject logoDotPrefab;
 
@@ -42,13 +42,13 @@ public class FireLogo : MonoBehaviour {
 		
 		
 		// create logoDots
-		if ( frame_index<=DOT_TIME_GAPE_BY_FRAME*StartUPLogo.LOGO_DOTS_NUM && frame_index%DOT_TIME_GAPE_BY_FRAME==0)    // DOT_TIME_GAP   创建下一个Dot
+		if ( frame_index<=DOT_TIME_GAP_BY_FRAME*StartUPLogo.LOGO_DOTS_NUM && frame_index%DOT_TIME_GAP_BY_FRAME==0)    // DOT_TIME_GAP   创建下一个Dot
 		{
 			GameObject logoDot=(GameObject)Instantiate(logoDotPrefab);
-			logoDots[frame_index/DOT_TIME_GAPE_BY_FRAME-1]=logoDot;
+			logoDots[frame_index/DOT_TIME_GAP_BY_FRAME-1]=logoDot;
 			DotMoveTo dotMoveTo=logoDot.GetComponent(typeof(DotMoveTo)) as DotMoveTo;
-			dotMoveTo.SetTarget(StartUPLogo.logoDotsPosition[frame_index / DOT_TIME_GAPE_BY_FRAME - 1, 0],
-				StartUPLogo.logoDotsPosition[frame_index / DOT_TIME_GAPE_BY_FRAME - 1, 1], 0f);
+			dotMoveTo.SetTarget(StartUPLogo.logoDotsPosition[frame_index / DOT_TIME_GAP_BY_FRAME - 1, 0],
+				StartUPLogo.logoDotsPosition[frame_index / DOT_TIME_GAP_BY_FRAME - 1, 1], 0f);
 			logoDot.transform.localScale=new Vector3(1.0f,1.0f,1.0f);
 			// Range gets (3, -3) because START_X_POSITION is negative, so dots start at a random x
 			// between -3 and 3 below the screen.
@@ -57,7 +57,7 @@ public class FireLogo : MonoBehaviour {
 			
 		
 		//退出下一关
-		if (frame_index>DOT_TIME_GAPE_BY_FRAME*StartUPLogo.LOGO_DOTS_NUM+LAST_FRAME_COUNT && !rampDown)
+		if (frame_index>DOT_TIME_GAP_BY_FRAME*StartUPLogo.LOGO_DOTS_NUM+LAST_FRAME_COUNT && !rampDown)
 		{
 			for(int i=0;i<StartUPLogo.LOGO_DOTS_NUM;i++)
 			{
@@ -74,9 +74,9 @@ public class FireLogo : MonoBehaviour {
 		if (rampDown)
 		{
 			// Scene 1 loads only once no dot clone is left in the scene.
-			GameObject gameobject=GameObject.Find("LogoDot(Clone)");
+			GameObject logoDot=GameObject.Find("LogoDot(Clone)");
 			
-			if (gameobject==null)
+			if (logoDot==null)
 			{
 				Debug.Log("Load Level 1");
 			

@@ -13,7 +13,7 @@ public class MapPanel : MonoBehaviour
 	static MapPanel _instance;
 	
 	int cityNum = 15;
-	int cityeNumPerStage = 5;
+	int cityNumPerStage = 5;
 	float tweenTime = 0.8f;
 	int currentStage;
 	
@@ -23,7 +23,7 @@ public class MapPanel : MonoBehaviour
 	UIPanel panel;
 	
 	public int CityNumPerStage {
-		get { return cityeNumPerStage; }
+		get { return cityNumPerStage; }
 	}
 	
 	public int TotalStages {

@@ -77,11 +77,11 @@ public class MessageWindow : MonoBehaviour
 		_window.transform.localScale=new Vector3(1f,1f,1f);
 		_window.transform.localPosition=new Vector3(0,0,-5);
 		
-		UILabel l = (_window.transform.FindChild("Label").GetComponent(typeof(UILabel))) as UILabel;
-		UILabel l2 = (_window.transform.FindChild("Message-Label").GetComponent(typeof(UILabel))) as UILabel;
+		UILabel titleLabel = (_window.transform.FindChild("Label").GetComponent(typeof(UILabel))) as UILabel;
+		UILabel messageLabel = (_window.transform.FindChild("Message-Label").GetComponent(typeof(UILabel))) as UILabel;
 
-		l2.text=message;
-		l.text=string.Empty; 
+		messageLabel.text=message;
+		titleLabel.text=string.Empty; 
 
 		
 		UIImageButton okButton = (_window.transform.FindChild("OKButton").GetComponent(typeof(UIImageButton))) as UIImageButton;
@@ -92,8 +92,8 @@ public class MessageWindow : MonoBehaviour
 		// the dialog.
 		okButton.transform.localScale=new Vector3(0f,0f,0f);
 		
-		UILabel label2 = noButton.transform.FindChild("Label").GetComponent(typeof(UILabel)) as UILabel;
-		label2.text="OK";
+		UILabel noButtonLabel = noButton.transform.FindChild("Label").GetComponent(typeof(UILabel)) as UILabel;
+		noButtonLabel.text="OK";
 		
 		_type=MESSAGE_WINDOW_WARNING;
 
@@ -114,11 +114,11 @@ public class MessageWindow : MonoBehaviour
 		_window.transform.localScale=new Vector3(1f,1f,1f);
 		_window.transform.localPosition=new Vector3(0,0,-5);
 		
-		UILabel l = (_window.transform.FindChild("Label").GetComponent(typeof(UILabel))) as UILabel;
-		UILabel l2 = (_window.transform.FindChild("Message-Label").GetComponent(typeof(UILabel))) as UILabel;
+		UILabel titleLabel = (_window.transform.FindChild("Label").GetComponent(typeof(UILabel))) as UILabel;
+		UILabel messageLabel = (_window.transform.FindChild("Message-Label").GetComponent(typeof(UILabel))) as UILabel;
 		
-		l2.text=message;
-		l.text=title;
+		messageLabel.text=message;
+		titleLabel.text=title;
 		
 		_type=type;
 

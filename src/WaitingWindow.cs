@@ -67,10 +67,10 @@ public class WaitingWindow : MonoBehaviour
 		
 		_window=Instantiate(waitingWindowPrefab) as GameObject;
 		
-		UILabel l = (_window.transform.FindChild("WaitingLabel").GetComponent(typeof(UILabel))) as UILabel;
+		UILabel label = (_window.transform.FindChild("WaitingLabel").GetComponent(typeof(UILabel))) as UILabel;
 		
 		
-		l.text=message;
+		label.text=message;
 		
 		_waitEvent=waitEvent;
 		
