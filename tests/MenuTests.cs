@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-5, 11, 13, 14, 18 (logo, screen fit, menus, new game, continue, pause, options and sound,
-/// strings, windows) through the example host, then the rules they rest on: UserManager's record,
+/// The logo, screen fit, menus, new game, continue, pause, options and sound, strings and windows
+/// through the example host, then the rules they rest on: UserManager's record,
 /// LangManager's ranges, the message OK button by type.
 /// </summary>
 public class MenuTests
