@@ -1592,16 +1592,16 @@ public class GameEngine : MonoBehaviour
 		
 		switch(direction)
 		{
-		case HINT_DRECTION_UP:
+		case GameCube.TOUCH_DIRECTION_LEFT:
 			ty=_pressedCubeY-1;
 			break;
-		case HINT_DRECTION_DOWN:
+		case GameCube.TOUCH_DIRECTION_RIGHT:
 			ty=_pressedCubeY+1;
 			break;
-		case HINT_DRECTION_RIGHT:
+		case GameCube.TOUCH_DIRECTION_DOWN:
 			tx=_pressedCubeX-1;
 			break;
-		case HINT_DRECTION_LEFT:
+		case GameCube.TOUCH_DIRECTION_UP:
 			tx=_pressedCubeX+1;
 			break;
 		}
@@ -1627,7 +1627,7 @@ public class GameEngine : MonoBehaviour
 			_data[xCo,yCo]=GAME_CUBE_NONE;
 			_cubeData[xCo,yCo]=null;
 			
-			if(direction!=HINT_DRECTION_LEFT)
+			if(direction!=GameCube.TOUCH_DIRECTION_UP)
 			{
 				if(_data[xCo,yCo]==GAME_CUBE_DESTROYING)
 				{
