@@ -1888,20 +1888,20 @@ public class GameEngine : MonoBehaviour
 		_data[xCo,yCo]=GAME_CUBE_DESTROYING;
 	}
 	
-	void birthOneCube(int colum)
+	void birthOneCube(int col)
 	{
-		birthQueue.Enqueue(colum);
+		birthQueue.Enqueue(col);
 	}
 	
-	void birthOneCubeDo(int colum)
+	void birthOneCubeDo(int col)
 	{
 		int fallNOneLevel=0;
 		for(int i=row-1;i>=0;i--)
 		{//count the fall number
-			if(StageManager.GetInstance().BackgroundBlockWall(i,colum)
-			||StageManager.GetInstance().BackgroundBlockChain(i,colum)
-			||StageManager.GetInstance().BackgroundBlockDChain(i,colum)
-			||StageManager.GetInstance().BackgroundBlockTChain(i,colum))
+			if(StageManager.GetInstance().BackgroundBlockWall(i,col)
+			||StageManager.GetInstance().BackgroundBlockChain(i,col)
+			||StageManager.GetInstance().BackgroundBlockDChain(i,col)
+			||StageManager.GetInstance().BackgroundBlockTChain(i,col))
 			{
 				fallNOneLevel++;
 			}else{
@@ -1909,17 +1909,17 @@ public class GameEngine : MonoBehaviour
 			}
 		}
 				
-		if(allCubes.Count < row*colum+StageManager.GetInstance().WallBlockNum)
+		if(allCubes.Count < row*col+StageManager.GetInstance().WallBlockNum)
 		{
 			int type=GenerateRandomType();
 			
 			GameObject cube=Instantiate(cubePrefab) as GameObject;
 			cube.transform.parent=_gamePanel.transform;
 			cube.transform.localScale=new Vector3(1f,1f,1f);
-			cube.transform.localPosition=new Vector3((colum+1)*tileWidth-tileWidth/2,BIRTH_PLACE_OFFSET+fallingCubes.Count*tileWidth,0);
+			cube.transform.localPosition=new Vector3((col+1)*tileWidth-tileWidth/2,BIRTH_PLACE_OFFSET+fallingCubes.Count*tileWidth,0);
 			GameCube gc=cube.GetComponent(typeof(GameCube)) as GameCube;
 			Debug.Log("Birth one cube fall N levels N="+fallNOneLevel);
-			gc.SetGameCoordinate(row-1-fallNOneLevel,colum);
+			gc.SetGameCoordinate(row-1-fallNOneLevel,col);
 			gc.StartMove(1);
 			gc.SetCubeType(type);
 			AddFalling(cube);
